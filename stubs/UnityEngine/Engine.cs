@@ -88,7 +88,7 @@ namespace UnityEngine {
 		}
 
 		static void Load () {
-			foreach (GameObject g in objects) {
+			foreach (GameObject g in Objects) {
 				Mark(g);
 			}
 			objects.Clear();
