@@ -58,8 +58,7 @@ public class Playermovement : MonoBehaviour {
         {
 			Application.LoadLevel(PlayerPrefs.GetInt("lvl"));
         }
-		// Restores the position written by repeatsave, but that method writes under "X" while this
-		// reads "x" and "y".
+		// Restores the position written by repeatsave.
 		if (PlayerPrefs.HasKey("x"))
         {
         	transform.position = new Vector2(PlayerPrefs.GetFloat("x"),PlayerPrefs.GetFloat("y"));
@@ -84,7 +83,7 @@ public class Playermovement : MonoBehaviour {
 	}
 	void repeatsave()
     {
-	    PlayerPrefs.SetFloat("X", transform.position.x);
+	    PlayerPrefs.SetFloat("x", transform.position.x);
 	    PlayerPrefs.SetFloat("y", transform.position.y);
     }
     void StartGame()
@@ -118,8 +117,8 @@ public class Playermovement : MonoBehaviour {
 		// width 1000, sensH 6.8 gives a left edge of 50*13.2 = 660.
 		Gamegui.SP.touchcontrolmark.GetComponent<RectTransform>().offsetMin = new Vector2(Screen.width/20f*(20-sensH),0);
 		// Neutral touch point sits midway in the marker. Example: width 1000, sensH 6.8 gives
-		// 50*16.6 = 830. The integer division Screen.width/20 drops the remainder.
-		touchcontrolcenter = Screen.width/20*(20-sensH/2);
+		// 50*16.6 = 830.
+		touchcontrolcenter = Screen.width/20f*(20-sensH/2);
 	}
 	public void Controller() {
 		Gamegui.SP.Self.audio.PlayOneShot(Gamegui.SP.soundbutton,0.7f);
@@ -326,7 +325,7 @@ public class Playermovement : MonoBehaviour {
 			Boss.SP.lives = 3;
 		} else if (Gamegui.SP.lvl==12) {
 			boss2.Instance.lives = 3;
-		} else if (Gamegui.SP.lvl == 18) {
+		} else if (Gamegui.SP.lvl == 17) {
 			boss3.Instance.lives = 3;
 		}
 		transform.position = Startpos;

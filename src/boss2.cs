@@ -136,6 +136,7 @@ public class boss2 : MonoBehaviour {
                 }
             }
             GameObject portallocal = (GameObject)Instantiate(portal);
+            portallocal.name = "Portal1";
             portallocal.transform.position = pos;
             // The portal grows in 14 steps before the boss is destroyed.
             for (int i = 1; i < 15; i++)

@@ -161,6 +161,7 @@ public class boss3 : MonoBehaviour
 				{break;}
 			}
 			GameObject portallocal=Instantiate(portal)as GameObject;
+			portallocal.name="Portal1";
 			portallocal.transform.position=pos;
 			for(int i=1;i<15;i++)
 			{
