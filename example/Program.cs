@@ -23,10 +23,14 @@ public static class Program {
 		}
 	}
 
-	// Loads scene n, as Unity does at start, and plays its first frame.
+	// Loads scene n, as Unity does at start, and the level that it loads at once, if any; then plays
+	// that scene's first frame.
 	public static void Start (int level) {
 		Engine.SceneBuilder = Scenes.Build;
 		Application.LoadLevel(level);
+		do {
+			Engine.Frame();
+		} while (Engine.Loading);
 		Engine.Frame();
 	}
 
@@ -44,9 +48,9 @@ public static class Program {
 			if (!Enum.TryParse(word[1], out key)) {
 				return "no key " + word[1];
 			}
-			Input.held.Add(key);
+			Input.Press(key);
 			Play(number);
-			Input.held.Remove(key);
+			Input.Release(key);
 			break;
 		case "wait2":
 			if (!float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) {

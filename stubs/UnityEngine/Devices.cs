@@ -19,16 +19,18 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		// Fed by the host: the keys held down, the device's tilt and this frame's touches.
-		public static HashSet<KeyCode> held = new HashSet<KeyCode>();
+		// Fed by the host: the device's tilt and this frame's touches.
 		public static Vector3 acceleration;
 		public static Touch[] touches = new Touch[0];
-		static HashSet<KeyCode> before = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+		static HashSet<KeyCode> held = new HashSet<KeyCode>(), fresh = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+
+		// The host presses and releases keys; a press counts as down in the next frame.
+		public static void Press (KeyCode key) { held.Add(key); fresh.Add(key); }
+		public static void Release (KeyCode key) { held.Remove(key); }
 
 		internal static void NextFrame () {
-			pressed = new HashSet<KeyCode>(held);
-			pressed.ExceptWith(before);
-			before = new HashSet<KeyCode>(held);
+			pressed = fresh;
+			fresh = new HashSet<KeyCode>();
 		}
 
 		public static bool GetKeyDown (KeyCode key) { return pressed.Contains(key); }

@@ -34,6 +34,8 @@ namespace UnityEngine {
 		}
 
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
+		// A level is to be loaded at the end of this frame.
+		public static bool Loading { get { return pendingLevel >= 0; } }
 
 		// One frame of 1/60 s: Start, fixed steps of 0.02 s with physics, Update, coroutines, invokes,
 		// LateUpdate, then the frame's destroys and level load.
