@@ -335,7 +335,6 @@ public class JobTests {
 	[Fact]
 	public void BossFightEndsInAPortalThatLeadsOn () {
 		Game.Load(6);
-		Game.Do("wait 0.1");
 		Fight(() => Boss.SP.lives);
 		Assert.Equal(7, Application.loadedLevel);
 	}
@@ -343,7 +342,6 @@ public class JobTests {
 	[Fact]
 	public void Boss2FightEndsInAPortalThatLeadsOn () {
 		Game.Load(12);
-		Game.Do("wait 0.1");
 		Fight(() => boss2.Instance.lives);
 		Assert.Equal(13, Application.loadedLevel);
 	}
@@ -351,7 +349,6 @@ public class JobTests {
 	[Fact]
 	public void Boss3FightEndsTheGameInTheMenu () {
 		Game.Load(17);
-		Game.Do("wait 0.1");
 		Fight(() => boss3.Instance.lives);
 		Assert.Equal(17, Application.loadedLevel);
 		Assert.True(Game.Find("Menu").activeSelf);

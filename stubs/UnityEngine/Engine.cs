@@ -197,9 +197,7 @@ namespace UnityEngine {
 			if (!g) {
 				return;
 			}
-			if (g.transform.parent != null) {
-				g.transform.SetParent(null, false);
-			}
+			g.transform.SetParent(null, false);
 			Mark(g);
 		}
 

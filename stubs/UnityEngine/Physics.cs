@@ -108,7 +108,7 @@ namespace UnityEngine {
 		// colliders on Default, losing the velocity that goes into them.
 		internal static void Step () {
 			List<Collider2D> fixedColliders = Colliders(1).FindAll(c => c.rigidbody2D == null);
-			foreach (GameObject g in Engine.objects.ToArray()) {
+			foreach (GameObject g in Engine.objects) {
 				Rigidbody2D body = g.rigidbody2D;
 				if (body == null || body.isKinematic || body.sleeping || !g.activeInHierarchy) {
 					continue;
