@@ -37,9 +37,12 @@ public static class Program {
 	// Runs one command and returns the status line, or a one-line message for a line it can't read.
 	public static string Run (string line) {
 		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		float number = 0;
+		float first = 0, number = 0;
 		KeyCode key;
 		if (word.Length < 2 || word.Length > 3 || word.Length == 3 && !float.TryParse(word[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) {
+			return "can't read: " + line;
+		}
+		if ((word[0] == "wait" || word[0] == "tilt" || word[0] == "touch") && !float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out first)) {
 			return "can't read: " + line;
 		}
 		GameObject named = GameObject.Find(word[1]);
@@ -53,10 +56,7 @@ public static class Program {
 			Input.Release(key);
 			break;
 		case "wait2":
-			if (!float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) {
-				return "can't read: " + line;
-			}
-			Play(number);
+			Play(first);
 			break;
 		case "click2":
 			if (named && named.GetComponent<Button>()) {
@@ -76,7 +76,7 @@ public static class Program {
 			named.GetComponent<Slider>().value = number;
 			break;
 		case "tilt3":
-			Input.acceleration = new Vector3(float.Parse(word[1], CultureInfo.InvariantCulture), 0, 0);
+			Input.acceleration = new Vector3(first, 0, 0);
 			Play(number);
 			Input.acceleration = Vector3.zero;
 			break;
@@ -85,7 +85,7 @@ public static class Program {
 			int frames = Math.Max(2, Frames(number));
 			for (int i = 0; i < frames && !Engine.Quitting; i++) {
 				TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary;
-				Input.touches = new Touch[] { new Touch { position = new Vector2(float.Parse(word[1], CultureInfo.InvariantCulture), Screen.height / 2), phase = phase } };
+				Input.touches = new Touch[] { new Touch { position = new Vector2(first, Screen.height / 2), phase = phase } };
 				Engine.Frame();
 			}
 			Input.touches = new Touch[0];
