@@ -45,9 +45,7 @@ namespace UnityEngine {
 			double step = Time.timeScale / 60.0;
 			Time.deltaTime = (float)step;
 			time += step;
-			foreach (GameObject g in Objects) {
-				Awaken(g);
-			}
+			AwakenAll();
 			foreach (MonoBehaviour b in Behaviours(false)) {
 				b.started = true;
 				Call(b, "Start");
@@ -99,8 +97,15 @@ namespace UnityEngine {
 			Application.loadedLevel = pendingLevel;
 			pendingLevel = -1;
 			SceneBuilder(Application.loadedLevel);
+			AwakenAll();
+		}
+
+		// Awaken from each root, which reaches the children that are active.
+		static void AwakenAll () {
 			foreach (GameObject g in Objects) {
-				Awaken(g);
+				if (g.transform.parent == null) {
+					Awaken(g);
+				}
 			}
 		}
 
