@@ -170,10 +170,25 @@ namespace UnityEngine {
 			return r.owner && r.owner.gameObject.activeInHierarchy;
 		}
 
-		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator body) {
-			Routine r = new Routine { owner = owner, body = body };
+		// A routine started by name keeps its method, so that StopCoroutine can find it.
+		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator body, MethodInfo method = null) {
+			Routine r = new Routine { owner = owner, body = body, method = method };
 			if (Step(r)) {
 				routines.Add(r);
+			}
+		}
+
+		internal static void StartCoroutine (MonoBehaviour owner, string name) {
+			MethodInfo m = owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			StartCoroutine(owner, (IEnumerator)m.Invoke(owner, null), m);
+		}
+
+		// A stopped routine loses its owner, so the frame drops it as it drops a dead one's.
+		internal static void StopCoroutine (MonoBehaviour owner, string name) {
+			foreach (Routine r in routines) {
+				if (r.owner == owner && r.method != null && r.method.Name == name) {
+					r.owner = null;
+				}
 			}
 		}
 

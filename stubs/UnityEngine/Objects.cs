@@ -113,8 +113,11 @@ namespace UnityEngine {
 		// Runs the routine at once up to its first yield; the engine resumes it each frame.
 		public void StartCoroutine (IEnumerator routine) { Engine.StartCoroutine(this, routine); }
 
-		// Stops only routines started by name, which the stand-in does not offer: so it stops none.
-		public void StopCoroutine (string methodName) { }
+		// Runs the method of that name as a routine that StopCoroutine can stop by the name.
+		public void StartCoroutine (string methodName) { Engine.StartCoroutine(this, methodName); }
+
+		// Stops only this script's routines that were started by that name.
+		public void StopCoroutine (string methodName) { Engine.StopCoroutine(this, methodName); }
 
 		public void InvokeRepeating (string methodName, float time, float repeatRate) {
 			Engine.InvokeRepeating(this, methodName, time, repeatRate);
