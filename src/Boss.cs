@@ -20,7 +20,7 @@ public class Boss : MonoBehaviour {
 	
 	void Start () {
 		SP = this;
-		StartCoroutine(Periods());
+		StartCoroutine("Periods");
 	}
 	
 	void FixedUpdate () {
@@ -127,7 +127,7 @@ public class Boss : MonoBehaviour {
 			GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
 			
 			// Restarts the attack cycle with a fresh id after the respawn.
-			StartCoroutine(Periods());
+			StartCoroutine("Periods");
 			
 			dead = 0;
 	

@@ -32,7 +32,7 @@ public class boss2 : MonoBehaviour {
             bosses[i] = this.transform.GetChild(i);
         }
         Move();
-		StartCoroutine(Periods());
+		StartCoroutine("Periods");
 	}
     void FixedUpdate()
     {
@@ -44,9 +44,8 @@ public class boss2 : MonoBehaviour {
                 if (dead[i] == 1)
                 {
                     dead[i] = 2;
-					// The string overload does not stop a coroutine started by IEnumerator, so
-					// periodsid is what ends old loops: each new Periods increments it and the
-					// older loops exit.
+					// Periods is started by name, so the string overload stops it at once;
+					// death starts a new one.
 					StopCoroutine("Periods");
                     StartCoroutine(death(i));
                 }
@@ -168,7 +167,7 @@ public class boss2 : MonoBehaviour {
             bosses[id].gameObject.layer = LayerMask.NameToLayer("Deadly");
             bosses[id].transform.localScale = new Vector3(2f, 2f, 1f);
             bosses[id].GetComponent<SpriteRenderer>().color = new Color(1f, 0f, 0f, 1f);
-			StartCoroutine(Periods());
+			StartCoroutine("Periods");
             dead[id] = 0; 
         }
     }

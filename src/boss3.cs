@@ -35,7 +35,7 @@ public class boss3 : MonoBehaviour
 			bosses[i]=transform.GetChild(i);
 		}
 		Move();
-		StartCoroutine(Periods());
+		StartCoroutine("Periods");
 	}
 	void FixedUpdate()
 	{
@@ -192,7 +192,7 @@ public class boss3 : MonoBehaviour
 			bosses[id].gameObject.layer=LayerMask.NameToLayer("Deadly");
 			bosses[id].transform.localScale=new Vector3(2f,2f,1);
 			bosses[id].GetComponent<SpriteRenderer>().color=new Color(1, 0, 0, 1);
-			StartCoroutine(Periods());
+			StartCoroutine("Periods");
 			dead[id]=0;
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -308,8 +309,9 @@ public class JobTests {
 	}
 
 	// Waits for each green window, out of the dots' reach, and there puts the player on the green
-	// part until it is hit; after three hits, into the portal that the boss leaves.
-	static void Fight (Func<int> lives) {
+	// part until it is hit; after three hits and the boss gone, into the portal that it leaves. The
+	// first hit comes in the window's last moments, and the volley after it must come from one cycle.
+	static void Fight (Func<int> lives, float window, int volley) {
 		Rigidbody2D body = Game.Player.rigidbody2D;
 		body.isKinematic = true;
 		for (int hits = 1; hits <= 3; hits++) {
@@ -318,16 +320,20 @@ public class JobTests {
 			for (int i = 0; i < 3600 && green() == null; i++) {
 				Engine.Frame();
 			}
-			Game.Do("wait 2.5");
+			Game.Do("wait " + (hits == 1 ? window - 0.2f : 2.5f).ToString(CultureInfo.InvariantCulture));
 			Game.Player.transform.position = green().transform.position;
 			for (int i = 0; i < 10 && lives() != 3 - hits; i++) {
 				Engine.Frame();
 			}
 			Assert.Equal(3 - hits, lives());
 			Game.Player.transform.position = new Vector3(0, 100, 0);
+			if (hits == 1) {
+				Game.Do("wait 6");
+				Assert.Equal(volley, Count("Reddot(Clone)"));
+			}
 			Game.Do("wait 1");
 		}
-		Game.Do("wait 0.5");
+		Game.Do("wait 1");
 		Game.Player.transform.position = GameObject.Find("Portal1").transform.position;
 		Game.Do("wait 3");
 	}
@@ -335,21 +341,21 @@ public class JobTests {
 	[Fact]
 	public void BossFightEndsInAPortalThatLeadsOn () {
 		Game.Load(6);
-		Fight(() => Boss.SP.lives);
+		Fight(() => Boss.SP.lives, 7, 8);
 		Assert.Equal(7, Application.loadedLevel);
 	}
 
 	[Fact]
 	public void Boss2FightEndsInAPortalThatLeadsOn () {
 		Game.Load(12);
-		Fight(() => boss2.Instance.lives);
+		Fight(() => boss2.Instance.lives, 6.5f, 2);
 		Assert.Equal(13, Application.loadedLevel);
 	}
 
 	[Fact]
 	public void Boss3FightEndsTheGameInTheMenu () {
 		Game.Load(17);
-		Fight(() => boss3.Instance.lives);
+		Fight(() => boss3.Instance.lives, 6.5f, 6);
 		Assert.Equal(17, Application.loadedLevel);
 		Assert.True(Game.Find("Menu").activeSelf);
 		Assert.True(Game.Find("Completed").activeSelf);
