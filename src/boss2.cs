@@ -49,7 +49,7 @@ public class boss2 : MonoBehaviour {
 					StopCoroutine("Periods");
                     StartCoroutine(death(i));
                 }
-                else if (dead[i] == 0)
+                else if (dead[i] == 0 && lives != 0)
                 {
                     // Touching a deadly part resets the fight to 3 lives.
                     lives = 3;

@@ -52,7 +52,7 @@ public class boss3 : MonoBehaviour
 					StopCoroutine("Periods");
 					StartCoroutine(death(i));
 				}
-				else if(dead[i]==0)
+				else if(dead[i]==0 && lives!=0)
 				{
 					// Touching a deadly part restores the boss to full lives.
 					lives=3;
