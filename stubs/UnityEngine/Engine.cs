@@ -142,12 +142,18 @@ namespace UnityEngine {
 			return list;
 		}
 
-		static void Call (MonoBehaviour b, string name) {
+		// The script's method of that name, public or not, looked up once a type.
+		static MethodInfo Method (MonoBehaviour b, string name) {
 			string key = b.GetType().FullName + "." + name;
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m)) {
 				m = methods[key] = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			}
+			return m;
+		}
+
+		static void Call (MonoBehaviour b, string name) {
+			MethodInfo m = Method(b, name);
 			if (m != null && b && b.gameObject.activeInHierarchy) {
 				Invoke(b, m);
 			}
@@ -179,7 +185,7 @@ namespace UnityEngine {
 		}
 
 		internal static void StartCoroutine (MonoBehaviour owner, string name) {
-			MethodInfo m = owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Method(owner, name);
 			StartCoroutine(owner, (IEnumerator)m.Invoke(owner, null), m);
 		}
 
@@ -209,7 +215,7 @@ namespace UnityEngine {
 		}
 
 		internal static void InvokeRepeating (MonoBehaviour owner, string name, float delay, float rate) {
-			MethodInfo m = owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Method(owner, name);
 			repeats.Add(new Routine { owner = owner, method = m, wake = time + delay, rate = rate });
 		}
 
