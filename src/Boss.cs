@@ -42,7 +42,6 @@ public class Boss : MonoBehaviour {
 		periodsid ++;
 		int periodsidlocal = periodsid;
 		
-		int r = 0;
 		while(periodsid == periodsidlocal){
 			// The int Range excludes its maximum, so each cycle has 2 or 3 bursts, and burst i
 			// fires 8 + i dots.
@@ -69,7 +68,6 @@ public class Boss : MonoBehaviour {
 			GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
 			gameObject.layer = LayerMask.NameToLayer("Deadly");
 
-		r ++;
 		}
 		
 	}

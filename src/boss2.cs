@@ -79,7 +79,7 @@ public class boss2 : MonoBehaviour {
 	{
 		periodsid++;
 		int periodsidlocal = periodsid;
-		for (int r = 0; periodsid == periodsidlocal; r++)
+		while (periodsid == periodsidlocal)
 		{
 			// The bound is drawn again on every check, so the number of volleys varies.
 			for (int i = 0; i < UnityEngine.Random.Range(2,5); i++)

@@ -104,7 +104,6 @@ public class boss3 : MonoBehaviour
 	{
 		periodsid++;
 		int periodsidlocal=periodsid;
-		int r=0;
 		while(periodsid==periodsidlocal)
 		{
 			// Each cycle sprays hazards two to four times, then opens one random part for 6.5
@@ -137,7 +136,6 @@ public class boss3 : MonoBehaviour
 			bosses[irandom].gameObject.layer=LayerMask.NameToLayer("UI");
 			dead[irandom]=1;
 			yield return new WaitForSeconds(6.5f);
-			r++;
 		}
 	}
 	IEnumerator death(int id)
