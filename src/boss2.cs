@@ -71,8 +71,8 @@ public class boss2 : MonoBehaviour {
     {
 		mainboss.rigidbody2D.velocity = new Vector2(0,0);
 		destination = new Vector3(UnityEngine.Random.Range(-5f,10f),UnityEngine.Random.Range(2.5f,8.5f),0);
-		Vector3 diraction=(destination-mainboss.transform.position).normalized;
-		mainboss.rigidbody2D.AddForce(diraction*25);
+		Vector3 direction=(destination-mainboss.transform.position).normalized;
+		mainboss.rigidbody2D.AddForce(direction*25);
     }
 	
 	IEnumerator Periods()
