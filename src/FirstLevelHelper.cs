@@ -6,9 +6,9 @@ public class FirstLevelHelper : MonoBehaviour {
 	private Vector3 posstart;
 	void Start () 
 	{
-		StartCoroutine (doit ());
+		StartCoroutine (hint ());
 	}
-	IEnumerator doit()
+	IEnumerator hint()
 	{
 		yield return new WaitForSeconds (3f);
 		posstart=player.transform.position;
