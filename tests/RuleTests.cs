@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules that the jobs rest on, and the four mended places.
+// The rules that the jobs rest on.
 public class RuleTests {
 	static Vector3 PlayerAt { get { return Game.Player.transform.position; } }
 
